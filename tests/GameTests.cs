@@ -229,6 +229,14 @@ public class GameTests
         Assert.Equal(Player.position.x, GameObject.Find("Main Camera").transform.position.x, 0);
     }
 
+    [Fact]
+    public void QuittingFromThePausePanelLeavesTimeRunningForTheNextGame()
+    {
+        Load("scene1");
+        Type("Escape", "", "click Quit", "click Start", "D 30");
+        Assert.True(Player.position.x > 100f);
+    }
+
     // rules that the jobs rest on
 
     [Fact]

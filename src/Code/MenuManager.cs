@@ -37,6 +37,7 @@ public class MenuManager : MonoBehaviour
 
     public void QuitGame()
     {
+        Time.timeScale = 1.0f;
         SceneManager.LoadScene("Menu");
     }
 }
