@@ -260,6 +260,14 @@ public class GameTests
     }
 
     [Fact]
+    public void SpitStopsAtAWall()
+    {
+        Load("scene1");
+        Type("D 30", "D Space", "D 200", "Space", "40");
+        Assert.Null(GameObject.Find("Spit(Clone)"));
+    }
+
+    [Fact]
     public void AHiddenPlayerSurvivesALizardsTouchAndSpit()
     {
         Load("scene1");
