@@ -18,7 +18,7 @@ public static class Program
         while (!Engine.quit && (line = Console.ReadLine()) != null)
         {
             Type(line);
-            Console.WriteLine(Screen());
+            Console.WriteLine(Engine.quit ? "quit" : Screen());
         }
     }
 
