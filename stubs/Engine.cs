@@ -25,12 +25,11 @@ namespace UnityEngine
         // during a frame the load waits for its end, as in Unity
         internal static void Load(string name)
         {
-            pending = name;
             if (inFrame)
             {
+                pending = name;
                 return;
             }
-            pending = null;
             roots.Clear();
             coroutines.Clear();
             contacts.Clear();
@@ -90,7 +89,9 @@ namespace UnityEngine
             roots.RemoveAll(o => o.destroyed);
             if (pending != null)
             {
-                Load(pending);
+                var name = pending;
+                pending = null;
+                Load(name);
             }
         }
 
@@ -104,19 +105,19 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    var layers = (Math.Min(a.gameObject.layer, b.gameObject.layer), Math.Max(a.gameObject.layer, b.gameObject.layer));
-                    if (Root(a.transform) != Root(b.transform) && !Physics2D.ignored.Contains(layers) && a.Overlaps(b))
+                    if (Root(a.transform) != Root(b.transform) && !Physics2D.Ignored(a.gameObject.layer, b.gameObject.layer) && a.Overlaps(b))
                     {
                         touching.Add((a, b));
                     }
                 }
             }
-            var ended = contacts.Where(p => !touching.Contains(p)).ToList();
+            var now = new HashSet<(Collider2D, Collider2D)>(touching);
+            var ended = contacts.Where(p => !now.Contains(p)).ToList();
             foreach (var pair in touching)
             {
                 Message(pair, contacts.Contains(pair) ? "Stay" : "Enter");
             }
-            contacts = new HashSet<(Collider2D, Collider2D)>(touching);
+            contacts = now;
             ended.ForEach(pair => Message(pair, "Exit"));
         }
 

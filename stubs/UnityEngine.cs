@@ -283,8 +283,11 @@ namespace UnityEngine
 
         internal Vector2 center => new Vector2(transform.position.x + offset.x * transform.facing, transform.position.y + offset.y);
 
-        internal bool Overlaps(Collider2D other) =>
-            Math.Abs(center.x - other.center.x) * 2f < size.x + other.size.x && Math.Abs(center.y - other.center.y) * 2f < size.y + other.size.y;
+        internal bool Overlaps(Collider2D other)
+        {
+            Vector2 a = center, b = other.center;
+            return Math.Abs(a.x - b.x) * 2f < size.x + other.size.x && Math.Abs(a.y - b.y) * 2f < size.y + other.size.y;
+        }
 
         public int OverlapCollider(ContactFilter2D contactFilter, Collider2D[] results)
         {
@@ -315,12 +318,15 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        internal static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+        static readonly HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+
+        static (int, int) Pair(int layer1, int layer2) => (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
+
+        internal static bool Ignored(int layer1, int layer2) => ignored.Contains(Pair(layer1, layer2));
 
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
         {
-            var pair = (Math.Min(layer1, layer2), Math.Max(layer1, layer2));
-            if (ignore) ignored.Add(pair); else ignored.Remove(pair);
+            if (ignore) ignored.Add(Pair(layer1, layer2)); else ignored.Remove(Pair(layer1, layer2));
         }
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius) => Engine.Colliders().Where(c =>
