@@ -35,14 +35,17 @@ public static class Program
         var keys = new List<KeyCode>();
         foreach (var word in words)
         {
-            if (Enum.TryParse(word, out KeyCode key) && !int.TryParse(word, out _))
+            if (int.TryParse(word, out int count))
+            {
+                frames = count;
+            }
+            else if (Enum.TryParse(word, out KeyCode key))
             {
                 keys.Add(key);
             }
-            else if (!int.TryParse(word, out frames))
+            else
             {
                 Console.WriteLine("unknown: " + word);
-                frames = 1;
             }
         }
         var shown = Engine.roots.FirstOrDefault();
