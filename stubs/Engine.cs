@@ -1,5 +1,6 @@
 // Stand-in for Unity's player loop, not Unity itself: scenes registered by name and built by code, frames of
-// 1/60 s (Start, FixedUpdate, a plain physics step with its contacts, Update, coroutines), keys held per frame.
+// 1/60 s (Start, FixedUpdate, a plain physics step with its contacts, Update, coroutines; OnDestroy
+// as a scene leaves), keys held per frame.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -29,6 +30,11 @@ namespace UnityEngine
             {
                 pending = name;
                 return;
+            }
+            // the objects of the scene that leaves get OnDestroy
+            foreach (var behaviour in All().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            {
+                Call(behaviour, "OnDestroy");
             }
             roots.Clear();
             coroutines.Clear();

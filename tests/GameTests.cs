@@ -16,8 +16,6 @@ public class GameTests
     {
         Time.timeScale = 1f;
         Engine.quit = false;
-        Physics2D.IgnoreLayerCollision(9, 10, false);
-        Physics2D.IgnoreLayerCollision(13, 10, false);
         Scenes.Register();
         SceneManager.LoadScene(scene);
         Program.Type("");
@@ -83,6 +81,11 @@ public class GameTests
     public void SpitStunsALizardForThreeSeconds()
     {
         Load("scene1");
+        Type("D 30", "D Space", "40");
+        float timer = GameObject.Find("TimerLizard").transform.position.x;
+        Type("120");
+        Assert.Equal(timer, GameObject.Find("TimerLizard").transform.position.x);
+        Type("R");
         Type(ToWallLizard);
         Type("D Space", "30");
         Assert.Null(GameObject.Find("Spit(Clone)"));
@@ -230,10 +233,12 @@ public class GameTests
     }
 
     [Fact]
-    public void QuittingFromThePausePanelLeavesTimeRunningForTheNextGame()
+    public void LeavingAPausedLevelByQuitOrRestartLeavesTimeRunning()
     {
         Load("scene1");
         Type("Escape", "", "click Quit", "click Start", "D 30");
+        Assert.True(Player.position.x > 100f);
+        Type("Escape", "", "R", "D 30");
         Assert.True(Player.position.x > 100f);
     }
 

@@ -142,8 +142,11 @@ public class LucertolaBehaviour : MonoBehaviour
 
             while (t >= 0f)
             {
-                transform.position += direction * speed * Time.deltaTime;
-                t -= Time.deltaTime;
+                if (!isStunned)
+                {
+                    transform.position += direction * speed * Time.deltaTime;
+                    t -= Time.deltaTime;
+                }
                 yield return null;
             }
 
@@ -208,6 +211,12 @@ public class LucertolaBehaviour : MonoBehaviour
         Physics2D.IgnoreLayerCollision(13, 10, false);
 
         yield return null;
+    }
+
+    private void OnDestroy()
+    {
+        Physics2D.IgnoreLayerCollision(9, 10, false);
+        Physics2D.IgnoreLayerCollision(13, 10, false);
     }
 
     IEnumerator ShootCooldown()

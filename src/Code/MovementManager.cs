@@ -48,6 +48,7 @@ public class MovementManager : MonoBehaviour
         /* Restore scene to when game was loaded */
         if(Input.GetKeyDown(KeyCode.R))
         {
+            Time.timeScale = 1.0f;
             SceneManager.LoadScene(SceneManager.GetActiveScene().name);
         }
 
