@@ -32,10 +32,7 @@ namespace UnityEngine
                 return;
             }
             // the objects of the scene that leaves get OnDestroy
-            foreach (var behaviour in All().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
-            {
-                Call(behaviour, "OnDestroy");
-            }
+            Behaviours().ForEach(b => Call(b, "OnDestroy"));
             roots.Clear();
             coroutines.Clear();
             contacts.Clear();
@@ -47,6 +44,8 @@ namespace UnityEngine
 
         static IEnumerable<GameObject> Tree(GameObject o) =>
             o.activeSelf ? o.transform.children.ToList().SelectMany(c => Tree(c.gameObject)).Prepend(o) : Enumerable.Empty<GameObject>();
+
+        static List<MonoBehaviour> Behaviours() => All().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
 
         internal static IEnumerable<Collider2D> Colliders() => All().SelectMany(o => o.components.OfType<Collider2D>()).Where(c => c.enabled);
 
@@ -67,7 +66,7 @@ namespace UnityEngine
             previous = held;
             held = new HashSet<KeyCode>(keys);
             var running = coroutines.ToList();
-            var behaviours = All().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
+            var behaviours = Behaviours();
             foreach (var behaviour in behaviours.Where(b => !b.started && b.enabled))
             {
                 behaviour.started = true;
