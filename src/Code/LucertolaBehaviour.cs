@@ -138,7 +138,7 @@ public class LucertolaBehaviour : MonoBehaviour
         while (true)
         {
             float t = backAndForthTimer;
-            var direction = (isFacingRight ? new Vector3(1f, 0, 0) : new Vector3(-1f, 0, 0));
+            var direction = isFacingRight ? Vector3.right : Vector3.left;
 
             while (t >= 0f)
             {
@@ -159,7 +159,7 @@ public class LucertolaBehaviour : MonoBehaviour
         yield return null;
         while(true)
         {
-            var direction = isFacingRight ? new Vector3(1f, 0, 0) : new Vector3(-1f, 0, 0);
+            var direction = isFacingRight ? Vector3.right : Vector3.left;
 
             if (isStunned)
             {
