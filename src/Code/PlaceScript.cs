@@ -21,16 +21,16 @@ public class PlaceScript : MonoBehaviour
         if (collision.tag == "Player")
         {
             Debug.Log("player");
-            var m_manager = collision.gameObject.GetComponent<MovementManager>();
+            var movementManager = collision.gameObject.GetComponent<MovementManager>();
 
-            if (directionRight == m_manager.directionRight && m_manager.hasShell)
+            if (directionRight == movementManager.directionRight && movementManager.hasShell)
             {
-                m_manager.canPlace = true;
+                movementManager.canPlace = true;
                 pdm.SetDialogueBox("E");
             }
             else
             {
-                collision.gameObject.GetComponent<MovementManager>().canPlace = false;
+                movementManager.canPlace = false;
                 pdm.CloseDialogueBox();
             }
         }
@@ -40,7 +40,6 @@ public class PlaceScript : MonoBehaviour
     {
         if (collision.tag == "Player")
         {
-            var m_manager = collision.gameObject.GetComponent<MovementManager>();
             collision.gameObject.GetComponent<MovementManager>().canPlace = false;
             pdm.CloseDialogueBox();
         }
