@@ -82,7 +82,7 @@ public class MovementManager : MonoBehaviour
             rb.velocity *= directionRight ? 1 : -1;
         }
 
-        sprite.enabled = isHiding ? false : true;
+        sprite.enabled = !isHiding;
 
         //colliders
         Physics2D.IgnoreLayerCollision(8, 9, isHiding);

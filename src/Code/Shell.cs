@@ -3,22 +3,22 @@ using UnityEngine;
 public class Shell
 {
     private SpriteRenderer renderer;
-    private Collider2D[] collider2D;
+    private Collider2D[] colliders;
     private Transform transform;
 
     public Shell(string type)
     {
         transform = GameObject.Find(type + "Shell").transform;
-        collider2D = transform.GetComponents<Collider2D>();
+        colliders = transform.GetComponents<Collider2D>();
         renderer = transform.GetComponent<SpriteRenderer>();
     }
 
-    public void ShellEnabled(bool param)
+    public void ShellEnabled(bool enabled)
     {
-        renderer.enabled = param;
-        foreach (var collider in collider2D)
+        renderer.enabled = enabled;
+        foreach (var collider in colliders)
         {
-            collider.enabled = param;
+            collider.enabled = enabled;
         }
     }
 
