@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// The jobs of the game, played from typed lines through the example's scenes and the engine's frames,
-// then the rules that they rest on. The engine is one global, so these run one after another.
+// What the player does, played from typed lines through the example's scenes and the engine's frames,
+// then the rules behind it. The engine is one global, so these run one after another.
 public class GameTests
 {
     // to the wall lizard: stun the timer lizard and pass it, wait until the wall lizard turns away, walk in
@@ -242,7 +242,7 @@ public class GameTests
         Assert.True(Player.position.x > 100f);
     }
 
-    // rules that the jobs rest on
+    // the rules behind it
 
     [Fact]
     public void EDoesNothingWhenFacingAwayFromTheSpot()
