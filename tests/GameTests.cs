@@ -82,9 +82,9 @@ public class GameTests
     {
         Load("scene1");
         Type("D 30", "D Space", "40");
-        float timer = GameObject.Find("TimerLizard").transform.position.x;
+        float timerLizardX = GameObject.Find("TimerLizard").transform.position.x;
         Type("120");
-        Assert.Equal(timer, GameObject.Find("TimerLizard").transform.position.x);
+        Assert.Equal(timerLizardX, GameObject.Find("TimerLizard").transform.position.x);
         Type("R");
         Type(ToWallLizard);
         Type("D Space", "30");
